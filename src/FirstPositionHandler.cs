@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Buys a start in first position for 1500, stored as isfirst and read when a race starts.
+/// </summary>
+public class FirstPositionHandler : MonoBehaviour {
+	private bool isscenerendered;
+	private UILabel moneylabel;
+	private UpgradeHandler upgradehandler;
+	private bool ischecked;
+	// Use this for initialization
+	void Start () {
+		ischecked = false;
+		upgradehandler = GameObject.FindGameObjectWithTag("upgradehandler").GetComponent<UpgradeHandler>();
+		moneylabel = GameObject.FindGameObjectWithTag("moneylabel").GetComponent<UILabel>();
+	}
+	
+	public void toggleclicked () {	
+		// First call is skipped as the toggle's initial event.
+		if (isscenerendered) {
+			if (!ischecked) {
+					ischecked = true;
+					PlayerPrefs.SetInt("isfirst",1);	
+					updateMoneyText(-1500);
+				} else {
+					ischecked = false;
+					PlayerPrefs.SetInt("isfirst",0);
+					updateMoneyText(+1500);
+				}
+		}
+		isscenerendered = true;
+	}
+
+	
+	private void updateMoneyText(int amt) {
+		int money = PlayerPrefs.GetInt("money");
+		money += amt;
+		PlayerPrefs.SetInt("money",money);
+		moneylabel.text = "$" + money.ToString();
+		upgradehandler.UpdateCheckboxes();
+	}
+}
