@@ -99,7 +99,7 @@ public class ResultScreenController : MonoBehaviour {
     void showResultElimination() {
         for (int i = standings.Count - 1; i >= 0; i--) {
             //check if it is a player, then display a name from pre-stored
-            if (standings[i].playertype == BikerRaceProperties.PlayerType.player) {
+            if (standings[i].playertype == BikerRaceProperties.Type.player) {
                 // Fills the labels from the end, so the last standing entry takes label 0.
                 nameslabel[(nameslabel.Length) - 1 - i].text = standings[i].bikername;
                 // get the previous money and update the money
@@ -142,7 +142,7 @@ public class ResultScreenController : MonoBehaviour {
             nameslabel[standings[i].position - 1].text = standings[i].bikername;
             // add the cash based on the player position
             // getting player position for display the price
-            if (standings[i].playertype == BikerRaceProperties.PlayerType.player) {
+            if (standings[i].playertype == BikerRaceProperties.Type.player) {
                 int pos = standings[i].position;
 				int result = PlayerPrefs.GetInt("money");
 				// Prize money is added to the saved total every time the screen starts.
