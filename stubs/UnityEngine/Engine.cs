@@ -41,8 +41,7 @@ namespace UnityEngine
 		/// <summary>Starts a new run: every object, coroutine, pref and clock is cleared and the level loads.</summary>
 		public static void Boot(string level)
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
-			objects.Clear();
+			foreach (GameObject go in objects.ToArray()) Gone(go);
 			routines.Clear();
 			destroying.Clear();
 			PlayerPrefs.DeleteAll();
@@ -348,7 +347,7 @@ namespace UnityEngine
 		public static string Dump()
 		{
 			var lines = new List<string>();
-			foreach (KeyValuePair<string, object> p in prefs) lines.Add(p.Key + "=" + p.Value);
+			foreach (KeyValuePair<string, object> p in prefs) lines.Add(p.Key + "=" + Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture));
 			lines.Sort(StringComparer.Ordinal);
 			return string.Join(" ", lines);
 		}

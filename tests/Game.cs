@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is global: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The example, booted in this process: actions are played as the example plays them and what it
+/// prints is captured. No game server is reachable unless a test starts one.
+/// </summary>
+class Game
+{
+	readonly StringWriter output = new StringWriter();
+
+	public Game(string server = "127.0.0.1:1")
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		Console.SetOut(output);
+		Host.Boot();
+	}
+
+	/// <summary>What the actions printed; a script's exception fails the test.</summary>
+	public string Play(params string[] actions)
+	{
+		int start = output.GetStringBuilder().Length;
+		foreach (string action in actions) Host.Do(action);
+		string printed = output.ToString().Substring(start);
+		Assert.DoesNotContain("Exception", printed);
+		return printed;
+	}
+
+	/// <summary>From the intro's end through the alias popup to the main menu.</summary>
+	public Game ToMenu(string alias = "Rider")
+	{
+		Play("send introcontroller introcontroller", "type aliasinput " + alias, "click createalias");
+		Assert.Equal("menuscene", Application.loadedLevelName);
+		return this;
+	}
+
+	public static AudioSource Music { get { return GameObject.FindGameObjectWithTag("musiccontroller").GetComponent<AudioSource>(); } }
+}
