@@ -68,7 +68,9 @@ public static class Host
 	static void Run(int frames)
 	{
 		for (int i = 0; i < frames && !Engine.quit; i++) Engine.Frame();
-		for (int i = 0; Engine.levelLoaded && i < 10; i++) Engine.Frame();
+		// A loaded level's scripts start in its first frame, and what they make starts in the next.
+		for (int settle = Engine.levelLoaded ? 2 : 0; settle > 0 && !Engine.quit; settle = Engine.levelLoaded ? 2 : settle - 1)
+			Engine.Frame();
 	}
 
 	/// <summary>The player's bike (the intro rider before the race) enters the trigger: each of its colliders is reported.</summary>

@@ -264,6 +264,7 @@ public class BikerControl : MonoBehaviour {
 		if(startRace)
 		{
 			brakelight.SetActive(brake);
+			bike.setBrake(brake);
 		}
 	}
 	

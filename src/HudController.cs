@@ -59,6 +59,7 @@ public class HudController : MonoBehaviour {
 		positionlabel = position.GetComponent<UILabel>();
 		totalplayerslabel = totalplayers.GetComponent<UILabel>();
 		totallapslabel = totallaps.GetComponent<UILabel>();
+		currentlaplabel = currentlap.GetComponent<UILabel>();
 		needletr = needle.transform;
 		wrongwaysprite.SetActive(false);
 		na = "-";

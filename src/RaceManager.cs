@@ -139,6 +139,9 @@ void updatePositions() {
 
 }
 public List<BikerRaceProperties> getStandings() {
+	// An elimination race keeps its own standings, worst to best.
+	if(gametype == (int)Type.timeknockout)
+		return ((EliminationRace)racetype).getStandings();
 	return bikersraceproperties;
 }
 

@@ -121,7 +121,7 @@ public class ResultScreenController : MonoBehaviour {
                 nameslabel[(nameslabel.Length) - 1 - i].text = standings[i].bikername;
 
                 // convert string to int ** string may be obj1v1 OR obj1_1
-                int index = int.Parse(standings[i].objectname[4].ToString());
+                int index = int.Parse(standings[i].objectname[3].ToString());
 
                 // get component
                 UISprite helmetsprite = helmets[index - 1].GetComponent<UISprite>();

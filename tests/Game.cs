@@ -18,6 +18,9 @@ class Game
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", server);
 		Console.SetOut(output);
+		// A new run starts the scripts' static flags afresh.
+		FinishLine.wrongDir = false;
+		WrongDirectionHandler.wrongDir = false;
 		Host.Boot();
 	}
 
@@ -38,6 +41,28 @@ class Game
 		Assert.Equal("menuscene", Application.loadedLevelName);
 		return this;
 	}
+
+	/// <summary>To the upgrade screen with an elimination race saved.</summary>
+	public Game ToElimination()
+	{
+		ToMenu().Play("click offline");
+		PlayerPrefs.SetInt("gametype", 1);
+		return this;
+	}
+
+	/// <summary>From the menu (offline) or the upgrade screen to racetrack1, its intro ride skipped; the lights take 9.5 s more.</summary>
+	public Game ToRace(params string[] upgrades)
+	{
+		if (Application.loadedLevelName == "menuscene") Play("click offline");
+		foreach (string upgrade in upgrades) Play("click " + upgrade);
+		Play("click race", "wait 0.2", "click skipanimation");
+		Assert.Equal("racetrack1", Application.loadedLevelName);
+		return this;
+	}
+
+	public static GameObject Player { get { return GameObject.FindGameObjectWithTag("playerbike"); } }
+
+	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static AudioSource Music { get { return GameObject.FindGameObjectWithTag("musiccontroller").GetComponent<AudioSource>(); } }
 }

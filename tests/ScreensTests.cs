@@ -104,10 +104,10 @@ public class ScreensTests
 	public void TheLoadingScreenShowsProgressThenOpensTheLevel()
 	{
 		var game = new Game().ToMenu();
-		Assert.Contains("slider progress: 0.1", game.Play("click garage", "show"));
+		Assert.Contains("slider progress: 0.2", game.Play("click garage", "show"));
 		Transform spinner = GameObject.Find("spinner").transform;
 		float angle = spinner.eulerAngles.z;
-		Assert.Contains("slider progress: 0.2", game.Play("show"));
+		Assert.Contains("slider progress: 0.3", game.Play("show"));
 		Assert.NotEqual(angle, spinner.eulerAngles.z);
 		Assert.Contains("level garage", game.Play("wait 0.2", "show"));
 	}
