@@ -1,8 +1,10 @@
 /*
  * When the scene starts, builds the challenge request URL from the device identifier, removes
- * every row under the table headers, then hides the no-challenges label.
+ * every row under the table headers and fetches the challenges sent to this device, then hides the
+ * no-challenges label until the answer shows it.
  */
 using UnityEngine;
+using System.Collections;
 
 public class AcceptListHandler : MonoBehaviour {
 	
@@ -29,5 +31,20 @@ public class AcceptListHandler : MonoBehaviour {
 				Destroy(tableHeader.transform.GetChild(j).gameObject);
 			}
 		}	
+		StartCoroutine(FetchData());
 	}	
+
+	IEnumerator FetchData(){
+		loader.SetActive(true);
+		WWW www = new WWW(URL);
+		yield return www;
+		loader.SetActive(false);
+		// One challenge a line: id|from uuid|from name|win|loose|time.
+		string[] rows = www.text.Split(new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
+		for(int i=0;i<rows.Length;i++){
+			string[] data = rows[i].Split('|');
+			new AcceptPlayer(data[0], data[1], data[2], data[3], data[4], float.Parse(data[5])).initliaze(i, tableheaders, onlineplayerprefabs);
+		}
+		nochallengeslabel.SetActive(www.error == null && rows.Length == 0);
+	}
 }

@@ -5,7 +5,7 @@ public class ChallengeAcceptHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		StartCoroutine(isplayerexist());
 	}
 	
 	IEnumerator isplayerexist()

@@ -30,5 +30,12 @@ public class ChallengeTopHandler : MonoBehaviour {
 		WWW www = new WWW(URL);
 		yield return www;
 		loader.SetActive(false);
+		// One player a line, best time first: uuid|name|time.
+		string[] rows = www.text.Split(new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
+		for(int i=0; i<rows.Length; i++)
+		{
+			string[] data = rows[i].Split('|');
+			new OnlinePlayer(data[0], data[1], float.Parse(data[2])).initliaze(i, tableheaders, onlineplayerprefabs);
+		}
 	}
 }

@@ -34,5 +34,12 @@ public class SentChallenges : MonoBehaviour {
 		WWW www = new WWW(URL);
 		yield return www;
 		loader.SetActive(false);
+		// One challenge a line: name|win|loose|time.
+		string[] rows=www.text.Split(new char[]{'\n'},System.StringSplitOptions.RemoveEmptyEntries);
+		for(int i=0;i<rows.Length;i++){
+			string[] data=rows[i].Split('|');
+			new SentChallengePlayer(data[0],data[1],data[2],float.Parse(data[3])).initliaze(i,tableheaders,onlineplayerprefabs);
+		}
+		nosentchallenges.SetActive(www.error==null && rows.Length==0);
 	}
 }

@@ -14,9 +14,10 @@ class Game
 {
 	readonly StringWriter output = new StringWriter();
 
-	public Game(string server = "127.0.0.1:1")
+	public Game(string server = "127.0.0.1:1", string device = "device-1")
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		Environment.SetEnvironmentVariable("DEVICE_ID", device);
 		Console.SetOut(output);
 		// A new run starts the scripts' static flags afresh.
 		FinishLine.wrongDir = false;
