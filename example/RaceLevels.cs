@@ -132,16 +132,9 @@ public static partial class Levels
 	/// <summary>The player's bike: its name starts with P, a collider two levels down for the nitro bottle and one three levels down for the lines.</summary>
 	static GameObject PlayerBike(int n)
 	{
-		GameObject bike = Obj("Playerbike" + n, null, "playerbike");
-		bike.AddComponent<Rigidbody>().mass = 50;
-		bike.AddComponent<AudioSource>();
-		bike.AddComponent<Bike>();
-		GameObject model = Obj("model", bike);
-		model.AddComponent<Animator>();
-		CapsuleCollider chassis = Obj("chassis", model).AddComponent<CapsuleCollider>();
-		GameObject rider = Obj("rider", model);
-		rider.AddComponent<Animation>();
-		Obj("body", rider).AddComponent<CapsuleCollider>();
+		GameObject rider;
+		GameObject bike = BikeBody("Playerbike" + n, "playerbike", out rider);
+		CapsuleCollider chassis = Obj("chassis", rider.transform.parent.gameObject).AddComponent<CapsuleCollider>();
 		BikerControl control = bike.AddComponent<BikerControl>();
 		control.bikerbody = rider.transform;
 		control.biketransform = bike.transform;
@@ -181,18 +174,11 @@ public static partial class Levels
 		return bike;
 	}
 
-	/// <summary>A computer biker, named objNv1 for its helmet N on the results, with its colliders three levels down.</summary>
+	/// <summary>A computer biker, named objNv1 for its helmet N on the results.</summary>
 	static GameObject OpponentBike(int n, GameObject waypoints, GameObject marker)
 	{
-		GameObject bike = Obj("obj" + n + "v1", null, "opponentbike");
-		bike.AddComponent<Rigidbody>().mass = 50;
-		bike.AddComponent<AudioSource>();
-		bike.AddComponent<Bike>();
-		GameObject model = Obj("model", bike);
-		model.AddComponent<Animator>();
-		GameObject rider = Obj("rider", model);
-		rider.AddComponent<Animation>();
-		Obj("body", rider).AddComponent<CapsuleCollider>();
+		GameObject rider;
+		GameObject bike = BikeBody("obj" + n + "v1", "opponentbike", out rider);
 		SteerBehaviour steer = bike.AddComponent<SteerBehaviour>();
 		steer.waypointstransform = waypoints;
 		bike.AddComponent<BikerRaceProperties>().playertype = BikerRaceProperties.Type.opponent;
@@ -241,6 +227,21 @@ public static partial class Levels
 		action.drivesound = Clip<AudioClip>("drive");
 		Engine.Prefab(biker);
 		return biker;
+	}
+
+	/// <summary>A bike with its motor and its animated model; the rider's collider is three levels down.</summary>
+	static GameObject BikeBody(string name, string tag, out GameObject rider)
+	{
+		GameObject bike = Obj(name, null, tag);
+		bike.AddComponent<Rigidbody>().mass = 50;
+		bike.AddComponent<AudioSource>();
+		bike.AddComponent<Bike>();
+		GameObject model = Obj("model", bike);
+		model.AddComponent<Animator>();
+		rider = Obj("rider", model);
+		rider.AddComponent<Animation>();
+		Obj("body", rider).AddComponent<CapsuleCollider>();
+		return bike;
 	}
 
 	/// <summary>A wheel collider on the ground.</summary>

@@ -12,7 +12,7 @@ public class RaceTests
 		GameObject rider = GameObject.FindGameObjectWithTag("actionbiker");
 		Assert.Same(rider.transform, Game.Find<CamSmoothFollow>("maincamera").target);
 		game.Play("enter startline");
-		Assert.False(rider.activeSelf);
+		Assert.False(rider.activeInHierarchy);
 		Assert.Null(GameObject.Find("skipanimation"));
 		Assert.Equal(Levels.SlotPosition(3), Game.Player.transform.position);
 		Assert.Equal(new[] { "obj1v1(Clone)", "obj2v1(Clone)", "obj3v1(Clone)", "obj5v1(Clone)" },
@@ -61,21 +61,21 @@ public class RaceTests
 
 		WheelCollider wheel = control.backWheelcollider.GetComponent<WheelCollider>();
 		game.Play("tilt 0", "touch 100 100", "wait 0.1");
-		Assert.True(control.brakelight.activeSelf);
+		Assert.True(control.brakelight.activeInHierarchy);
 		Assert.Equal(control.brakeTorque, wheel.brakeTorque);
 		game.Play("lift", "wait 0.1");
-		Assert.False(control.brakelight.activeSelf);
+		Assert.False(control.brakelight.activeInHierarchy);
 		Assert.Equal(1f, wheel.brakeTorque);
 		game.Play("touch 700 100", "wait 0.1");
-		Assert.False(control.brakelight.activeSelf);
+		Assert.False(control.brakelight.activeInHierarchy);
 
 		Assert.Equal(0f, player.GetComponent<MotorControl>().speed);
 		string screen = game.Play("press nitro", "wait 0.5", "show");
 		Assert.True(player.GetComponent<MotorControl>().speed > 100);
-		Assert.True(control.nitrosparticle[0].activeSelf);
+		Assert.True(control.nitrosparticle[0].activeInHierarchy);
 		Assert.Contains("slider nitrometer: 0.8", screen);
 		game.Play("release nitro", "wait 0.1");
-		Assert.False(control.nitrosparticle[0].activeSelf);
+		Assert.False(control.nitrosparticle[0].activeInHierarchy);
 
 		player.transform.position += new Vector3(-10, 0, 30);
 		Vector3 waypoint = GameObject.Find("waypoint0").transform.position, next = GameObject.Find("waypoint1").transform.position;
@@ -159,7 +159,7 @@ public class RaceTests
 		Vector3 place = player.transform.position;
 		game.Play("enter finishlineenabler", "enter finishline");
 		GameObject actionbiker = GameObject.FindGameObjectWithTag("actionbiker");
-		Assert.False(player.activeSelf);
+		Assert.False(player.activeInHierarchy);
 		Assert.Equal(place, actionbiker.transform.position);
 		Assert.True(actionbiker.GetComponent<Animator>().GetBool("GameEnd"));
 		Assert.True(actionbiker.GetComponent<AudioSource>().isPlaying);
@@ -187,8 +187,8 @@ public class RaceTests
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("opponentbike").Length);
 		GameObject player = Game.Player;
 		Assert.Contains("playereliminated: You got Eliminated", game.Play("wait 20", "show"));
-		Assert.False(player.activeSelf);
-		Assert.True(GameObject.FindGameObjectWithTag("actionbiker").activeSelf);
+		Assert.False(player.activeInHierarchy);
+		Assert.True(GameObject.FindGameObjectWithTag("actionbiker").activeInHierarchy);
 		game.Play("wait 5.1");
 		Assert.Equal("resultoffline", Application.loadedLevelName);
 
@@ -196,9 +196,9 @@ public class RaceTests
 		game = new Game().ToElimination().ToRace("firstposition");
 		player = Game.Player;
 		Assert.Contains("totalplayers: /2", game.Play("wait 89", "show"));
-		Assert.True(player.activeSelf);
+		Assert.True(player.activeInHierarchy);
 		Assert.Contains("playereliminated: Player Franklin Eliminated", game.Play("wait 0.6", "show"));
-		Assert.False(player.activeSelf);
+		Assert.False(player.activeInHierarchy);
 	}
 
 	[Fact]
@@ -264,16 +264,16 @@ public class RaceTests
 		GameObject rider = GameObject.FindGameObjectWithTag("actionbiker");
 		BikerActionControl action = rider.GetComponent<BikerActionControl>();
 		CamSmoothFollow camera = Game.Find<CamSmoothFollow>("maincamera");
-		Assert.False(action.headlights[0].activeSelf);
+		Assert.False(action.headlights[0].activeInHierarchy);
 		game.Play("play " + rider.name + " RaceStartAction.StartEngine");
-		Assert.True(action.headlights[0].activeSelf);
+		Assert.True(action.headlights[0].activeInHierarchy);
 		Vector3 start = rider.transform.position;
 		game.Play("play " + rider.name + " RaceStartAction.Drive", "wait 1");
 		Assert.Equal(20f, Vector3.Distance(start, rider.transform.position), 0);
-		Assert.True(action.particledrive.activeSelf);
+		Assert.True(action.particledrive.activeInHierarchy);
 		Assert.True(Vector3.Distance(camera.transform.position, rider.transform.position) < 10);
 		game.Play("play " + rider.name + " RaceStartAction.Drift360");
-		Assert.True(action.particledrift.activeSelf && !action.particledrive.activeSelf);
+		Assert.True(action.particledrift.activeInHierarchy && !action.particledrive.activeInHierarchy);
 		Assert.Equal(8f, camera.targetdistance);
 
 		game.Play("enter startline", "wait 10");
@@ -313,7 +313,8 @@ public class RaceTests
 		game.Play("wait 0.5");
 		Assert.True(exhaust.mainTextureOffset.x >= offset + 0.5f);
 		RearLookAt mirror = player.GetComponentInChildren<RearLookAt>();
-		Assert.Equal(Quaternion.LookRotation(mirror.transform.localPosition - mirror.target.localPosition).eulerAngles.ToString(), mirror.transform.localEulerAngles.ToString());
+		Vector3 look = Quaternion.LookRotation(mirror.transform.localPosition - mirror.target.localPosition) * Vector3.forward;
+		Assert.True(Vector3.Distance(look, mirror.transform.localRotation * Vector3.forward) < 0.001f);
 		Assert.Same(player.GetComponent<BikerControl>().bikerbody, camera.target);
 		Assert.InRange(Vector3.Distance(camera.transform.position, camera.target.position), 5, 10);
 		Assert.True(camera.transform.position.y > camera.target.position.y);
@@ -334,7 +335,7 @@ public class RaceTests
 		Assert.Equal(2, wheels.Length);
 		Assert.Null(motor.wheelFront.GetComponent<WheelCollider>());
 		Transform marker = GameObject.FindObjectsOfType<Transform>().First(t => t.name == "mapmarker(Clone)");
-		Assert.Equal(new Vector3(franklin.transform.position.x, 200, franklin.transform.position.z).ToString(), marker.position.ToString());
+		Assert.True(Vector3.Distance(new Vector3(franklin.transform.position.x, 200, franklin.transform.position.z), marker.position) < 0.001f);
 
 		game.Play("wait 1");
 		Assert.Equal(franklin.GetComponent<SteerBehaviour>().inputsteer, motor.steer);

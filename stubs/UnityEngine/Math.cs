@@ -42,7 +42,6 @@ namespace UnityEngine
 
 		internal SN.Vector3 Num { get { return new SN.Vector3(x, y, z); } }
 		internal static Vector3 From(SN.Vector3 v) { return new Vector3(v.X, v.Y, v.Z); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion

@@ -70,7 +70,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		/// <summary>Unity 4's obsolete shortcut.</summary>
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
