@@ -31,6 +31,28 @@ public static class Host
 			Console.WriteLine("no active object " + name);
 			return;
 		}
+		try
+		{
+			if (!Act(action, name, rest, target, ref frames))
+			{
+				Console.WriteLine("unknown action " + action);
+				return;
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentNullException || e is NullReferenceException)
+		{
+			// A number that is not one, or an object without the widget the action needs.
+			Console.WriteLine("cannot " + line.Trim());
+			return;
+		}
+		Run(frames);
+		if (action == "lift") Input.touches = new Touch[0];
+		if (action == "show") Show();
+	}
+
+	/// <summary>False for an action the host does not know.</summary>
+	static bool Act(string action, string name, string rest, GameObject target, ref int frames)
+	{
 		switch (action)
 		{
 			case "click":
@@ -53,11 +75,9 @@ public static class Host
 			case "enter": Enter(target); break;
 			case "wait": frames = (int)Math.Round(Number(name) / Engine.frameTime); break;
 			case "show": break;
-			default: Console.WriteLine("unknown action " + action); return;
+			default: return false;
 		}
-		Run(frames);
-		if (action == "lift") Input.touches = new Touch[0];
-		if (action == "show") Show();
+		return true;
 	}
 
 	static float Number(string text)

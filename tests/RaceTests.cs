@@ -131,6 +131,10 @@ public class RaceTests
 		Assert.Equal(Mathf.Repeat(Mathf.Clamp(-motor.motorRPM / 25, -260, 0) + 28, 360), GameObject.Find("hudneedle").transform.eulerAngles.z, 1);
 		Assert.Null(GameObject.Find("wrongway"));
 
+		// Ridden on to the fifth waypoint, the player has the least distance left.
+		Game.Player.transform.position = GameObject.Find("waypoint5").transform.position;
+		Assert.Contains("position: 1", game.Play("wait 0.1", "show"));
+
 		// Ridden back from the third waypoint to the second: after 12 s of HUD the sign shows.
 		Game.Player.transform.position = GameObject.Find("waypoint2").transform.position;
 		game.Play("wait 0.1");

@@ -12,6 +12,8 @@ public class ScreensTests
 		Assert.True(Game.Music.isPlaying);
 		Assert.Equal(0.5f, Game.Music.volume);
 		Assert.Equal("no active object createalias\n", game.Play("click createalias").Split('\n', 2)[1]);
+		Assert.Contains("unknown action jump", game.Play("jump"));
+		Assert.Contains("cannot tilt left", game.Play("tilt left"));
 		game.Play("send introcontroller introcontroller");
 		Assert.NotNull(GameObject.Find("createalias"));
 
@@ -60,11 +62,13 @@ public class ScreensTests
 		game.Play("click moreapps");
 		Assert.Equal("menuscene", Application.loadedLevelName);
 
+		game.Play("click offline");
 		PlayerPrefs.SetInt("gameplay", 1);
-		Assert.Contains("level upgrade", game.Play("click offline", "show"));
+		Assert.Contains("level challengeaccept", game.Play("click back", "show"));
+		Assert.Contains("level menuscene", game.Play("click back", "show"));
+		game.Play("click offline");
 		PlayerPrefs.SetInt("gameplay", 2);
 		Assert.Contains("level upgrade", game.Play("click back", "show"));
-		PlayerPrefs.SetInt("gameplay", 0);
 		game.Play("click race");
 		Assert.Equal("racetrack1", LoadingScript.levelname);
 		Assert.Equal("loadingscene", Application.loadedLevelName);

@@ -47,6 +47,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.timeScale = 1;
 			Time.time = 0;
+			fixedTime = 0;
 			Input.acceleration = Vector3.zero;
 			Input.touches = new Touch[0];
 			quit = false;
