@@ -39,7 +39,7 @@ public static class Host
 				return;
 			}
 		}
-		catch (Exception e) when (e is FormatException || e is ArgumentNullException || e is NullReferenceException)
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException)
 		{
 			// A number that is not one, or an object without the widget the action needs.
 			Console.WriteLine("cannot " + line.Trim());
