@@ -14,8 +14,6 @@ public static partial class Levels
 
 	public static void Build(string level)
 	{
-		// The level's ad handler decides by the level that was loaded.
-		AdMobAdHandler.lastlevelloaded = Array.IndexOf(names, level);
 		if (level != "resultoffline" && level != "resultchallenge") Add<AdMobAdHandler>("admob");
 		switch (level)
 		{

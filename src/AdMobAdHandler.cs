@@ -1,11 +1,14 @@
 /*
- * On start, asks AdmobAd to load an interstitial unless the static lastlevelloaded is 0, 1, 4, 8,
- * 11 or 12, so it must be set before this starts.
+ * On awake, sets the static lastlevelloaded to the loaded level; on start, asks AdmobAd to load an
+ * interstitial unless it is 0, 1, 4, 8, 11 or 12.
  */
 using UnityEngine;
 
 public class AdMobAdHandler : MonoBehaviour {
 	public static int lastlevelloaded = 0;
+	void Awake () {
+		lastlevelloaded = Application.loadedLevel;
+	}
 	// Use this for initialization
 	void Start () {	
 		Debug.Log(lastlevelloaded);
