@@ -62,7 +62,7 @@ public static partial class Levels
 		Label("errortext", "Check your internet connection", errorpopup);
 		Button("okerror", errorpopup);
 		online.AddComponent<ErrorHandler>().errorpop = errorpopup;
-		Buttons("offline", "garage", "settings", "rateus", "shareapp", "moreapps", "exitgame");
+		Buttons("offline", "elimination", "garage", "settings", "rateus", "shareapp", "moreapps", "exitgame");
 	}
 
 	static void Upgrade()

@@ -15,7 +15,7 @@ public GameObject[] bikers;
 private RaceType racetype;
 	//a subclass thats works within this manager, racecircuit just extends this and has all the logic
 [HideInInspector]
-public int gametype;	// set 0 for circuit, 1 for elimination in the HomePageManager
+public int gametype;	// set 0 for circuit, 1 for elimination by the menu's buttons
 public static bool isgamestart;
 private float starttime;
 

@@ -130,6 +130,12 @@ public class UIPlaySound : MonoBehaviour
                 Application.LoadLevel("upgrade");
                 
             }
+            else if (name.Equals("elimination"))
+            {
+                PlayerPrefs.SetInt("gametype", 1);
+                PlayerPrefs.SetInt("gameplay", 0);
+                Application.LoadLevel("upgrade");
+            }
             else if (name.Equals("online"))
             {
                 // The check runs as a coroutine on this component and calls

@@ -43,11 +43,10 @@ class Game
 		return this;
 	}
 
-	/// <summary>To the upgrade screen with an elimination race saved.</summary>
+	/// <summary>To the upgrade screen with an elimination race saved, by the menu's elimination button.</summary>
 	public Game ToElimination()
 	{
-		ToMenu().Play("click offline");
-		PlayerPrefs.SetInt("gametype", 1);
+		ToMenu().Play("click elimination");
 		return this;
 	}
 
