@@ -48,6 +48,7 @@ public class MainMenuController : MonoBehaviour
 	}
 
 	public void moreapps() {
+		Chartboost.showMoreApps();
 	}
 	public void didCloseMoreAppsEvent() {
 	}

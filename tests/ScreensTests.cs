@@ -59,7 +59,7 @@ public class ScreensTests
 		Assert.Contains("level garage", game.Play("wait 0.3", "show"));
 		Assert.Contains("level settings", game.Play("click back", "click settings", "show"));
 		Assert.Contains("Application.OpenURL market://details?id=com.example.bikeracing", game.Play("click back", "click rateus"));
-		game.Play("click moreapps");
+		Assert.Contains("Chartboost: more apps page requested", game.Play("click moreapps"));
 		Assert.Equal("menuscene", Application.loadedLevelName);
 
 		game.Play("click offline");
