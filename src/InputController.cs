@@ -78,7 +78,7 @@ public class InputController : MonoBehaviour {
 		else		
 			accel = 0f;
 		
-		curAc = Mathf.Lerp(curAc, Input.acceleration.x,Time.deltaTime / smooth);
+		curAc = Mathf.Lerp(curAc, Input.acceleration.x - zeroAc,Time.deltaTime / smooth);
 		h = Mathf.Clamp(curAc * sensH, -1f,1f);
 		bikercontrol.setSteerInput(h);
 		bikercontrol.setAccel(accel);

@@ -47,20 +47,23 @@ public class RaceTests
 	[Fact]
 	public void TheRiderSteersBrakesBoostsAndResets()
 	{
-		var game = new Game().ToMenu().ToRace("engineupgrade", "nitroupgrade");
-		game.Play("wait 10");
+		// The phone held at a tilt when the race starts is level.
+		var game = new Game().ToMenu();
+		game.Play("tilt 0.3");
+		game.ToRace("engineupgrade", "nitroupgrade").Play("wait 10");
 		GameObject player = Game.Player;
 		BikerControl control = player.GetComponent<BikerControl>();
 		Assert.Equal(110f, player.GetComponent<Bike>().torque, 3);
 		Assert.Contains("slider nitrometer: 1", game.Play("show"));
 
 		float heading = player.transform.eulerAngles.y;
-		game.Play("tilt 0.3", "wait 0.5");
+		Assert.Equal(0f, control.currentsteer, 3);
+		game.Play("tilt 0.6", "wait 0.5");
 		Assert.NotEqual(heading, player.transform.eulerAngles.y, 1);
 		Assert.True(control.currentsteer < -0.1f);
 
 		WheelCollider wheel = control.backWheelcollider.GetComponent<WheelCollider>();
-		game.Play("tilt 0", "touch 100 100", "wait 0.1");
+		game.Play("tilt 0.3", "touch 100 100", "wait 0.1");
 		Assert.True(control.brakelight.activeInHierarchy);
 		Assert.Equal(control.brakeTorque, wheel.brakeTorque);
 		game.Play("lift", "wait 0.1");
