@@ -52,14 +52,14 @@ public static partial class Levels
 		RaceInitliazer init = racemanager.AddComponent<RaceInitliazer>();
 		init.destination = destination;
 		init.playerbikes = new GameObject[5];
-		init.opponentbikes = new GameObject[5];
+		init.opponentbikes = new GameObject[4];
 		init.spawnPositions = new Transform[5];
 		GameObject marker = Obj("mapmarker");
 		Engine.Prefab(marker);
 		for (int i = 0; i < 5; i++)
 		{
 			init.playerbikes[i] = PlayerBike(i);
-			init.opponentbikes[i] = OpponentBike(i + 1, waypoints, marker);
+			if (i < 4) init.opponentbikes[i] = OpponentBike(i + 1, waypoints, marker);
 			init.spawnPositions[i] = Obj("slot" + i).transform;
 			init.spawnPositions[i].position = SlotPosition(i);
 		}

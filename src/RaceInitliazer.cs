@@ -32,20 +32,18 @@ public class RaceInitliazer : MonoBehaviour {
 			Debug.Log("Please Assign more spawnpoints");
 		}
 		else {
-			// Any exception here is swallowed, which can leave racemanager.bikers unset and make
-			// the later RaceManager.initGame fail.
 			try {
 				initandassingnbikers(totalbikers);
 			}
-			catch {
-
+			catch(System.Exception e) {
+				Debug.LogException(e);
 			}
 		}
 	}
 
 	/// <summary>
-	/// The player takes slot 3, or slot 0 when the "isfirst" pref is 1; every other slot i uses
-	/// opponentbikes[i], so that array is indexed by slot and not packed.
+	/// The player takes slot 3, or slot 0 when the "isfirst" pref is 1; the other slots take
+	/// opponentbikes in order, skipping the player's slot.
 	/// </summary>
 	private void initandassingnbikers(int totalPlayers) {
 
@@ -77,7 +75,7 @@ public class RaceInitliazer : MonoBehaviour {
 			}
 			else {
 				// set the opponent bikers 
-				GameObject biker = Instantiate(opponentbikes[i],spawnPositions[i].position,
+				GameObject biker = Instantiate(opponentbikes[i < totalbikes ? i : i - 1],spawnPositions[i].position,
 				                               Quaternion.Euler(0,270,0)) as GameObject;
 
 				biker.GetComponent<BikerRaceProperties>().destination = destination;

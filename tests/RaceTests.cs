@@ -15,7 +15,7 @@ public class RaceTests
 		Assert.False(rider.activeInHierarchy);
 		Assert.Null(GameObject.Find("skipanimation"));
 		Assert.Equal(Levels.SlotPosition(3), Game.Player.transform.position);
-		Assert.Equal(new[] { "obj1v1(Clone)", "obj2v1(Clone)", "obj3v1(Clone)", "obj5v1(Clone)" },
+		Assert.Equal(new[] { "obj1v1(Clone)", "obj2v1(Clone)", "obj3v1(Clone)", "obj4v1(Clone)" },
 			GameObject.FindGameObjectsWithTag("opponentbike").Select(o => o.name));
 
 		GUITexture fade = Game.Find<GUITexture>("scenefader");
@@ -251,7 +251,7 @@ public class RaceTests
 		Assert.Contains("place1: Franklin\n  place2: Dudley\n  place3: Reuben\n  place4: Rider\n  place5: Michel", screen);
 		Assert.Contains("money: $10200", screen);
 		Assert.Equal(GameObject.Find("place4").transform.position.y, GameObject.Find("yourhelmet0").transform.position.y);
-		Assert.Equal(GameObject.Find("place5").transform.position.y, GameObject.Find("helmet5").transform.position.y);
+		Assert.Equal(GameObject.Find("place5").transform.position.y, GameObject.Find("helmet4").transform.position.y);
 		Assert.Equal(GameObject.Find("place1").transform.position.y, GameObject.Find("helmet1").transform.position.y);
 	}
 

@@ -220,7 +220,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void LogException(Exception e)
+		internal static void LogException(Exception e)
 		{
 			string trace = e.StackTrace ?? "";
 			Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + trace.Split('\n')[0].TrimEnd());
@@ -357,6 +357,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
+		public static void LogException(Exception exception) { Engine.LogException(exception); }
 	}
 
 	public static class Screen
