@@ -6,9 +6,10 @@ public class ChallengeTopHandler : MonoBehaviour {
 	public GameObject[] tableheaders;
 	public GameObject[] onlineplayerprefabs;
 	
-	string URL = "http://racing-server.example/getTop5.php?uid="+SystemInfo.deviceUniqueIdentifier;
+	string URL;
 	
 	void Start () {
+		URL = "http://racing-server.example/getTop5.php?uid="+SystemInfo.deviceUniqueIdentifier;
 		getDataList();
 	}
 	
