@@ -52,7 +52,7 @@ public class ChallengeResultController : MonoBehaviour {
 		
 		int mymoney = PlayerPrefs.GetInt("money");
 		PlayerPrefs.SetInt("money",mymoney+1000);
-		  if(mtime <= otime)
+		  if(otime == 0 || mtime <= otime)
 		 {
 		 	iswin = 1;
 		 }

@@ -61,7 +61,7 @@ public class OnlineResultScreenController : MonoBehaviour {
 		opponentname.GetComponent<UILabel>().text=oname;
 		
 		//set winner or loser
-		if(mtime <= otime){
+		if(otime == 0 || mtime <= otime){
 			iswin=1;
 			int money=PlayerPrefs.GetInt("money");
 			PlayerPrefs.SetInt("money",money+2000);

@@ -121,6 +121,14 @@ public class OnlineTests : IDisposable
 		Assert.Contains("opponentcrown: Crown\n  playerlose: Lose\n  opponentwin: Win", screen);
 		Assert.Contains("money=10500", screen);
 		Assert.Equal("Ann|1|3|0.5", Ask("getSentChallenge.php?UUID=device-3"));
+
+		// A challenge with no time recorded is won.
+		Ask("challenge.php", "from", "device-4", "to", "device-2", "score", "0");
+		game = Online("device-2", "Ann");
+		game.Play("click acceptchallenges");
+		GameObject.FindObjectsOfType<AcceptPlayer>()[2].gameObject.SendMessage("OnClick");
+		game.Play("wait 0.02");
+		Assert.Contains("opponentname: Cleo\n  playertime: 00:00:01\n  opponenttime: 00:00:00\n  playercrown: Crown", Race(game));
 	}
 
 	[Fact]
