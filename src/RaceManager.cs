@@ -129,12 +129,11 @@ void Update() {
 
 void updatePositions() {
 
-	// Seeds positions in the current list order, then Sort reorders the list through
-	// BikerRaceProperties' comparison.
+	// Sort orders the list through BikerRaceProperties' comparison, then positions follow it.
+	bikersraceproperties.Sort();
 	for(int i=0;i<bikers.Length;i++) {
 		bikersraceproperties[i].position = i + 1;
 	}
-	bikersraceproperties.Sort();
 
 
 }
