@@ -297,8 +297,6 @@ public class Bike : MonoBehaviour {
 		
 		float rpm = 0;
 		int cond2 = 0;
-		bool cond3 = false;
-		int cond4=0;
 		//Speed calculator
 		for (int i = 0; i < wheelcolliders.Length; i++) {
 			var wheel = wheelcolliders[i];

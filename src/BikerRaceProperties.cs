@@ -54,14 +54,13 @@ public class BikerRaceProperties : MonoBehaviour, System.IComparable<BikerRacePr
 	void Update ()
 	{
 		try{
-		Vector3 nposition = new Vector3 (targetPosition.x, targetPosition.y, tr.position.z);
 		// Path over navmesh area mask 13 to the destination; distance left is only refreshed when
 		// a path is found.
 		bool foundpath = NavMesh.CalculatePath (tr.position, targetPosition, 13, path);
 		
 		if (foundpath) {
 			Vector3[] points = path.corners;
-			distanceleft = (float)calulatedistanceleft (points);
+			distanceleft = calulatedistanceleft (points);
 			// HUD is updated only on change and only for the player.
 			if(playertype==Type.player && position != lastposition) {
 				hudcontroller.setPosition(position);

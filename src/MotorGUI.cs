@@ -16,7 +16,7 @@ public class MotorGUI : MonoBehaviour {
 	
 	void Start () {
 		carspeedlabel = GameObject.FindGameObjectWithTag("carspeedlabel").GetComponent<UILabel>();
-		gearlabel =GameObject.FindGameObjectWithTag("gearlabel").GetComponent<UILabel>();;
+		gearlabel =GameObject.FindGameObjectWithTag("gearlabel").GetComponent<UILabel>();
 		needle = GameObject.FindGameObjectWithTag("needle").transform;
 		carScript = transform.GetComponent<MotorControl>();
 	}

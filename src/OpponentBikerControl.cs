@@ -55,7 +55,7 @@ public class OpponentBikerControl : MonoBehaviour
 	public static int namecount=0; //Opponents count
 	
 	void Start(){
-		tr=(Transform)transform;
+		tr=transform;
 		steerbehaviour=GetComponent<SteerBehaviour>();
 		mapmarker.position=new Vector3(mapmarker.position.x,600,mapmarker.position.z);
 		mapmarker.localScale=new Vector3(400,400,400);

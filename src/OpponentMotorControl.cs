@@ -286,7 +286,7 @@ public class OpponentMotorControl : MonoBehaviour
 
         Vector3 curRot = tr.eulerAngles;
         // Lean grows with speed up to 100 km/h, where the clamp factor reaches 1.
-        curRot.z = Mathf.LerpAngle(curRot.z, -steer2 * maxTurn * (Mathf.Clamp((float)speed / 100, 0, 1)), 0.1f);
+        curRot.z = Mathf.LerpAngle(curRot.z, -steer2 * maxTurn * (Mathf.Clamp(speed / 100, 0, 1)), 0.1f);
         tr.eulerAngles = curRot;
 
         // The automatic gearbox only goes into reverse when nearly stopped and braking, and only
@@ -398,7 +398,7 @@ public class OpponentMotorControl : MonoBehaviour
 
                                 brakePaticleSystem.emit = true;
 
-                                Particle[j].audio.volume = Mathf.Clamp((float)speed / 25, 0.0f, 1.0f);
+                                Particle[j].audio.volume = Mathf.Clamp(speed / 25, 0.0f, 1.0f);
                             }
                         }
                         else {
@@ -475,7 +475,7 @@ public class OpponentMotorControl : MonoBehaviour
 			else {
 		       	// The steer ratio rises with speed (clamped between 1 and maxSteerAngle), so the
 		       	// steering angle shrinks as the bike goes faster.
-		       	float curSteerRatio = Mathf.Clamp(((float)speed / (tr.lossyScale.x)) / maxSteerAngle, 1, maxSteerAngle);
+		       	float curSteerRatio = Mathf.Clamp((speed / (tr.lossyScale.x)) / maxSteerAngle, 1, maxSteerAngle);
 		        col.steerAngle = steer * (wheel.maxSteer / curSteerRatio);
 			}
 

@@ -44,7 +44,7 @@ public class SceneManager : MonoBehaviour {
 
 		//init action biker from user saved bike
 		int bikeid=PlayerPrefs.GetInt("currentbike");
-		Transform actionbiker_tr=(Object.Instantiate(actionbikers[bikeid],new Vector3(-617.5874f,-1.652232f,28), Quaternion.Euler(0,270,0))as Transform);
+		Object.Instantiate(actionbikers[bikeid],new Vector3(-617.5874f,-1.652232f,28), Quaternion.Euler(0,270,0));
 		//we get referene to actionbiker  and set this as target for camera to follow till start of the game
 		actionbiker =GameObject.FindGameObjectWithTag("actionbiker");
 		GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CamSmoothFollow>().target=actionbiker.transform;
