@@ -296,7 +296,7 @@ public class Bike : MonoBehaviour {
 		wantedRPM = 5500 * accel * 0.1f + wantedRPM * 0.9f;
 		
 		float rpm = 0;
-		int cond2 = 0;
+		int wheelcount = 0;
 		//Speed calculator
 		for (int i = 0; i < wheelcolliders.Length; i++) {
 			var wheel = wheelcolliders[i];
@@ -327,7 +327,7 @@ public class Bike : MonoBehaviour {
 				}
 			}
 			
-			cond2++;
+			wheelcount++;
 			
 			if (brake||accel<0) {
 				if (accel<0 || brake) {
@@ -376,8 +376,8 @@ public class Bike : MonoBehaviour {
 		}
 		// Averages the weighted rpm over the wheels: two straight-line wheels at 400 rpm give
 		// 0.7*800/2=280.
-		if(cond2>1){
-			rpm /= cond2;
+		if(wheelcount>1){
+			rpm /= wheelcount;
 		}
 		
 		// Moves 5% per step toward the absolute value of rpm times the gear ratio, so 280 in a

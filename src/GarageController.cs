@@ -146,8 +146,8 @@ public class GarageController : MonoBehaviour {
 		int price = bikeprices[PlayerPrefs.GetInt("currentbike")];
 		int pmoney = PlayerPrefs.GetInt ("money");
 		PlayerPrefs.SetInt ("money", pmoney + price);
-		int cashtype = PlayerPrefs.GetInt ("money");
-		int money = cashtype - bike [4];
+		int refundedmoney = PlayerPrefs.GetInt ("money");
+		int money = refundedmoney - bike [4];
 		PlayerPrefs.SetInt ("money", money);
 		PlayerPrefs.SetInt ("currentbike", currentdisplaybike);
 		updateSliders ();

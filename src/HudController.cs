@@ -47,7 +47,7 @@ public class HudController : MonoBehaviour {
 	private int lastpositionval;
 	private string na;
 	
-	private bool csws;
+	private bool canshowwrongway;
 	private float time;
 	
 	void Start () {
@@ -70,8 +70,8 @@ public class HudController : MonoBehaviour {
 		time += Time.deltaTime;
 		if(time > 12f)
 		{
-			if(!csws)
-			csws = true;
+			if(!canshowwrongway)
+			canshowwrongway = true;
 		}
 		
 		
@@ -89,7 +89,7 @@ public class HudController : MonoBehaviour {
 				lastspeed = cspeed;
 			}
 			
-			if(WrongDirectionHandler.wrongDir && csws)
+			if(WrongDirectionHandler.wrongDir && canshowwrongway)
 			{
 				positionlabel.text = na;
 				wrongwaysprite.SetActive(true);

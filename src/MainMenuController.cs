@@ -22,8 +22,8 @@ public class MainMenuController : MonoBehaviour
 		Screen.sleepTimeout = -1;
 		string aliasname = PlayerPrefs.GetString("alias");
 		GameObject aliasnameline = GameObject.FindGameObjectWithTag ("aliasname");
-		UILabel aliasname1 = aliasnameline.GetComponent<UILabel> ();
-		aliasname1.text = "Welcome, " + aliasname;
+		UILabel aliaslabel = aliasnameline.GetComponent<UILabel> ();
+		aliaslabel.text = "Welcome, " + aliasname;
 
 
 

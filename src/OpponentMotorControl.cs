@@ -125,25 +125,25 @@ public class OpponentMotorControl : MonoBehaviour
 			col.suspensionDistance = suspensionDistance;
 			// JointSpring and WheelFrictionCurve are structs, so they are copied, edited and
 			// assigned back; editing the property directly would change nothing.
-			JointSpring col_loc_0 = col.suspensionSpring;
-			col_loc_0.spring = springs;
-			col_loc_0.damper = dampers;
-			col.suspensionSpring = col_loc_0;
+			JointSpring suspension = col.suspensionSpring;
+			suspension.spring = springs;
+			suspension.damper = dampers;
+			col.suspensionSpring = suspension;
 			if(AutomaticWheelRadius==false) {
 				col.radius = wheelRadius;
 			}
 			col.mass = wheelWeight;
-		 	WheelFrictionCurve col_loc_1 = col.forwardFriction;
-	       	col_loc_1.asymptoteValue = 5000;
-		    col_loc_1.extremumSlip = 2;
-			col_loc_1.asymptoteSlip = 20;
-	       	col_loc_1.stiffness = stiffness;
-			col.forwardFriction = col_loc_1;
-			col_loc_1 = col.sidewaysFriction;
-	       	col_loc_1.asymptoteValue = 7500;
-		    col_loc_1.asymptoteSlip = 2;
-	       	col_loc_1.stiffness = swyStiffness;
-			col.sidewaysFriction = col_loc_1;
+		 	WheelFrictionCurve friction = col.forwardFriction;
+	       	friction.asymptoteValue = 5000;
+		    friction.extremumSlip = 2;
+			friction.asymptoteSlip = 20;
+	       	friction.stiffness = stiffness;
+			col.forwardFriction = friction;
+			friction = col.sidewaysFriction;
+	       	friction.asymptoteValue = 7500;
+		    friction.asymptoteSlip = 2;
+	       	friction.stiffness = swyStiffness;
+			col.sidewaysFriction = friction;
 		}
 		audioSource = (AudioSource)GetComponent(typeof(AudioSource)); //audio source with looping engine noise
 		if (!audioSource) {

@@ -49,17 +49,17 @@ public class RaceInitliazer : MonoBehaviour {
 
 		GameObject[] bikers = new GameObject[totalPlayers];
 
-		int state = PlayerPrefs.GetInt("isfirst");
+		int isfirst = PlayerPrefs.GetInt("isfirst");
 
-		int totalbikes = 3;
+		int playerslot = 3;
 
-		if(state == 1) {
-			totalbikes = 0;
+		if(isfirst == 1) {
+			playerslot = 0;
 		}
 
 		for(int i=0;i<totalPlayers;i++) {
 			// set the player biker at its start slot
-			if(i == totalbikes) {
+			if(i == playerslot) {
 			// get the player biker from PlayerPrefs
 				int bikeindex = PlayerPrefs.GetInt("currentbike");
 			// assign the biker on the board and position it on mention transform on the board
@@ -75,7 +75,7 @@ public class RaceInitliazer : MonoBehaviour {
 			}
 			else {
 				// set the opponent bikers 
-				GameObject biker = Instantiate(opponentbikes[i < totalbikes ? i : i - 1],spawnPositions[i].position,
+				GameObject biker = Instantiate(opponentbikes[i < playerslot ? i : i - 1],spawnPositions[i].position,
 				                               Quaternion.Euler(0,270,0)) as GameObject;
 
 				biker.GetComponent<BikerRaceProperties>().destination = destination;

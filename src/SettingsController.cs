@@ -11,9 +11,9 @@ public class SettingsController : MonoBehaviour {
 
 	//bools to check first time script load... for optimization
 	//when the effect of music chainched from previous va...ie: not first
-	private bool isinit1=false; 
-	private bool isinit2=false;
-	private bool isinit3=false;
+	private bool ismusicinit=false; 
+	private bool issoundinit=false;
+	private bool issensitivityinit=false;
 	//main audiosource in music controller
 	private AudioSource audioSource;
 	
@@ -29,33 +29,33 @@ public class SettingsController : MonoBehaviour {
 	
 	//method gets called when value of the slider changes
 	public void onMusicSliderChange(){
-		if(isinit1){
+		if(ismusicinit){
 			PlayerPrefs.SetFloat("music",music.value/2);
-			float mj=PlayerPrefs.GetFloat("music");
-			audioSource.volume=mj;
+			float musicvolume=PlayerPrefs.GetFloat("music");
+			audioSource.volume=musicvolume;
 		}
 		else{
-			isinit1=true;
+			ismusicinit=true;
 		}
 	}
 	
 	//method gets called when value of the slider changes
 	public void onSoundSliderChange(){
-		if(isinit2){
+		if(issoundinit){
 			PlayerPrefs.SetFloat("sound",sound.value);
 		}
 		else{
-			isinit2=true;
+			issoundinit=true;
 		}
 	}
 	
 	//method gets called when value of the slider changes
 	public void onSensitivitySliderChange(){
-		if(isinit3){
+		if(issensitivityinit){
 			PlayerPrefs.SetFloat("sensitivty",1.5f+sensitivity.value);
 		}
 		else{
-			isinit3=true;
+			issensitivityinit=true;
 		}
 	}
 	//method reset settings
@@ -66,7 +66,7 @@ public class SettingsController : MonoBehaviour {
 		music.value=PlayerPrefs.GetFloat("music")*2;
 		sound.value=PlayerPrefs.GetFloat("sound");
 		sensitivity.value=PlayerPrefs.GetFloat("sensitivty")-1.5f;
-		float mj=PlayerPrefs.GetFloat("music");
-		audioSource.volume=mj;
+		float musicvolume=PlayerPrefs.GetFloat("music");
+		audioSource.volume=musicvolume;
 	}
 }

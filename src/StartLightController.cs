@@ -26,7 +26,7 @@ public class StartLightController : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
-	int c;//optimization
+	int soundsplayed;
 	void Update () {
 		if(startlight){
 			timesincelightstart+=Time.deltaTime;
@@ -35,10 +35,10 @@ public class StartLightController : MonoBehaviour {
 				two.SetActive(false);
 				three.SetActive(false);
 				go.SetActive(false);
-				if(c==0){
+				if(soundsplayed==0){
 					audio.clip=one23;
 					audio.Play();
-					c++;
+					soundsplayed++;
 				}
 			}
 			else if(timesincelightstart>2.5f && timesincelightstart <=3.5f){
@@ -46,10 +46,10 @@ public class StartLightController : MonoBehaviour {
 				two.SetActive(true);
 				three.SetActive(false);
 				go.SetActive(false);
-				if(c==1){
+				if(soundsplayed==1){
 					audio.clip=one23;
 					audio.Play();
-					c++;
+					soundsplayed++;
 				}
 			}
 			else if(timesincelightstart>3.5f && timesincelightstart <=4.5f){
@@ -61,10 +61,10 @@ public class StartLightController : MonoBehaviour {
 				nitrotute.SetActive(false);
 				braketute.SetActive(false);
 				tilttute.SetActive(false);
-				if(c==2){
+				if(soundsplayed==2){
 					audio.clip=one23;
 					audio.Play();
-					c++;
+					soundsplayed++;
 				}
 			}
 			else if(timesincelightstart>4.5f && timesincelightstart <=5.5f){
@@ -72,10 +72,10 @@ public class StartLightController : MonoBehaviour {
 				two.SetActive(false);
 				three.SetActive(false);
 				go.SetActive(true);
-				if(c==3){
+				if(soundsplayed==3){
 					audio.clip=gosound;
 					audio.Play();
-					c++;
+					soundsplayed++;
 				}
 			}
 			else if(timesincelightstart>5.5f){

@@ -28,7 +28,7 @@ public class WrongDirectionHandler : MonoBehaviour {
 	/// <summary>
 	/// Index of the nearest waypoint at the previous check.
 	/// </summary>
-	private int j;
+	private int lastindex;
 
 	// Use this for initialization
 	void Start () {
@@ -63,24 +63,24 @@ public class WrongDirectionHandler : MonoBehaviour {
 
 		// A jump of more than 10 indices is taken as crossing the lap seam; for example 2 to 40
 		// means going backwards over the start, so a lap is removed.
-		if (Mathf.Abs (index - j) > 10) {
-			if (index > j) {
+		if (Mathf.Abs (index - lastindex) > 10) {
+			if (index > lastindex) {
 				wrongDir = true;
 				biketransform.GetComponent<BikerRaceProperties>().currentlap--;
 			} else {
 				biketransform.GetComponent<BikerRaceProperties>().currentlap++;
 			}
-			j = index;
+			lastindex = index;
 			return true;
 		}
 
 		// Equal index leaves the direction flag unchanged.
-		if (index > j) {
+		if (index > lastindex) {
 			wrongDir = false;
-			j = index;
-		} else if (index < j) {
+			lastindex = index;
+		} else if (index < lastindex) {
 			wrongDir = true;
-			j = index;
+			lastindex = index;
 		}
 		return true;
 	}
