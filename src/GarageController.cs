@@ -34,8 +34,7 @@ public class GarageController : MonoBehaviour {
 	private int[] bike;
 	// Use this for initialization
 	void Awake () {
-		// Keeps the screen from sleeping.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		sliderweight = GameObject.FindGameObjectWithTag ("sliderweight").GetComponent<UISlider> ();
 		sliderrpm = GameObject.FindGameObjectWithTag ("sliderrpm").GetComponent<UISlider> ();
 		slidertorque = GameObject.FindGameObjectWithTag ("slidertorque").GetComponent<UISlider> ();

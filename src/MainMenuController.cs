@@ -19,7 +19,7 @@ public class MainMenuController : MonoBehaviour
 
 	void Start ()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		string aliasname = PlayerPrefs.GetString("alias");
 		GameObject aliasnameline = GameObject.FindGameObjectWithTag ("aliasname");
 		UILabel aliaslabel = aliasnameline.GetComponent<UILabel> ();
