@@ -21,15 +21,15 @@ public class OnlineResultScreenController : MonoBehaviour {
 	private WWW www;
 	private string url;
 	private GameObject racemangerobj;
-	//models time
+	//player's time and opponent's time
 	private float mtime;
 	private float otime;
 	//opponent uuid
 	private string oppuuid;
-	//models uuid
+	//player's uuid
 	private string muuid;
 	private int iswin;
-	//models name
+	//player's name
 	private string mname;
 	private string oname;
 	

@@ -316,7 +316,7 @@ public class OpponentMotorControl : MonoBehaviour
             shiftCentre.z = -(accel / currentGear) / 3;
         }
 
-       	// Exponential smoothing toward 550 RPM times accel; braking below resets it to 0.
+       	// Exponential smoothing toward 5500 RPM times accel; braking below resets it to 0.
        	wantedRPM = 5500.0f * accel * 0.1f + wantedRPM * 0.9f;
        	float rpm = 0;
        	int motorizedWheels = 0;
