@@ -25,15 +25,15 @@ public class OnlinePlayer : MonoBehaviour {
 	// initialzie player item and show on table
 	public void initliaze(int p,GameObject[] tableHeaders,GameObject[] onlineplayerprefabs){
 
-		Vector3 pos1 = tableHeaders[0].transform.position;
-		namelabel = Instantiate(onlineplayerprefabs[0],pos1, Quaternion.identity) as GameObject;
+		Vector3 namePos = tableHeaders[0].transform.position;
+		namelabel = Instantiate(onlineplayerprefabs[0],namePos, Quaternion.identity) as GameObject;
 		namelabel.transform.parent=tableHeaders[0].transform;
 		namelabel.transform.localScale=new Vector3(1,1, 1);
 		namelabel.transform.localPosition=new Vector3(0,-(p+1)*70, 0);
 		namelabel.GetComponent<UILabel>().text =name;
 
-		Vector3 pos2 = tableHeaders[1].transform.position;
-		laptimelabel = Instantiate(onlineplayerprefabs[1],pos2, Quaternion.identity) as GameObject;
+		Vector3 lapTimePos = tableHeaders[1].transform.position;
+		laptimelabel = Instantiate(onlineplayerprefabs[1],lapTimePos, Quaternion.identity) as GameObject;
 		laptimelabel.transform.parent=tableHeaders[1].transform;
 		laptimelabel.transform.localScale=new Vector3(1,1, 1);
 		laptimelabel.transform.localPosition=new Vector3(0,-(p+1)*70, 0);
@@ -46,8 +46,8 @@ public class OnlinePlayer : MonoBehaviour {
 			laptimelabel.GetComponent<UILabel>().text="----NA----";
 		}
 
-		Vector3 pos3 = tableHeaders[2].transform.position;
-		challengebutton = Instantiate(onlineplayerprefabs[2],pos3, Quaternion.identity) as GameObject;
+		Vector3 challengebuttonPos = tableHeaders[2].transform.position;
+		challengebutton = Instantiate(onlineplayerprefabs[2],challengebuttonPos, Quaternion.identity) as GameObject;
 		challengebutton.transform.parent=tableHeaders[2].transform;
 		challengebutton.transform.localScale=new Vector3(0.5f,0.5f, 0.5f);
 		challengebutton.transform.localPosition=new Vector3(0,-(p+1)*70, 0);
